@@ -1184,10 +1184,10 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
 
         if (musicHolder != null)
         {
-            MusicSourceScript musicFade = musicHolder.GetComponent<MusicSourceScript>();
+            MusicFade musicFade = musicHolder.GetComponent<MusicFade>();
             if(musicFade != null)
             {
-                musicFade.FadeOut(fadeOutTime, true);
+                musicFade.FadeOut(fadeOutTime);
             }
             
         }
