@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -174,5 +175,236 @@ public class BoardTests : GameTest
 		hud.UpdateHealth(10);
 		Assert.False(hud.uiHealthHolder.activeSelf);
 		Assert.Equal("50", hud.uiEnemyHealth.text);
+	}
+
+	EnemyScript Enemy()
+	{
+		GameObject look = Host.Asset(() =>
+		{
+			GameObject root = new GameObject("Look");
+			new GameObject("Body").transform.SetParent(root.transform);
+			root.transform.GetChild(0).gameObject.AddComponent<Animator>();
+			string[] names = { "TopLimit", "BottomLimit", "LeftLimit", "RightLimit" };
+			Vector3[] at = { new Vector3(0, 2, 0), new Vector3(0, -1, 3), new Vector3(-1, 0, 0), new Vector3(1, 0, 0) };
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject limit = new GameObject(names[i]);
+				limit.transform.SetParent(root.transform);
+				limit.transform.localPosition = at[i];
+			}
+			return root;
+		});
+		EnemyScript enemy = Make<EnemyScript>("Enemy");
+		enemy.enemyLooks = new[] { look, look, look, look };
+		enemy.enemyHitParticles = ParticlePrefab(1);
+		return enemy;
+	}
+
+	[Fact]
+	public void EnemyBuildsItsLookCountsTurnsAndIsHitInsideItsLimits()
+	{
+		EnemyScript enemy = Enemy();
+		enemy.Initialize(3, 120, 3, 10, 1, 2, 5f, 9f);
+		Assert.Equal(new Vector3(5, 0, 0), enemy.transform.localPosition);
+		Assert.Same(enemy.transform, enemy.enemyObject.transform.parent);
+		Assert.Same(enemy.enemyObject.transform.GetChild(0).GetComponent<Animator>(), enemy.enemyAnimator);
+
+		List<byte> counts = new List<byte>();
+		for (int i = 0; i < 4; i++) { enemy.NextTurn(); counts.Add(enemy.counter); }
+		Assert.Equal(new byte[] { 2, 1, 0, 2 }, counts);
+
+		for (int i = 0; i < 20; i++)
+		{
+			enemy.Hit();
+			GameObject part = GameObject.Find("Particles(Clone)");
+			Vector3 p = part.transform.position;
+			Assert.InRange(p.x, 4f, 6f);
+			Assert.InRange(p.y, -1f, 2f);
+			Assert.Equal(3f, p.z);
+			part.name = "Seen";
+		}
+		Assert.True(enemy.enemyAnimator.GetBool("Hit"));
+
+		enemy.health = 7;
+		enemy.enemyObject.SetActive(false);
+		enemy.Restart();
+		Assert.Equal(120, enemy.health);
+		Assert.Equal(3, enemy.counter);
+		Assert.True(enemy.enemyObject.activeSelf);
+
+		EnemyScript still = Enemy();
+		still.Initialize(1, 50, 3, 1, 1, 1, 0f, 0f);
+		still.NextTurn();
+		still.NextTurn();
+		Assert.Equal(3, still.counter);
+	}
+
+	[Fact]
+	public void EnemyCameraDampsOnXTowardItsTargetAndStops()
+	{
+		EnemyCameraScript cam = Build<EnemyCameraScript>(c => c.transform.position = new Vector3(0, 1, -10));
+		cam.SpawnAtPosition(2f);
+		Assert.Equal(new Vector3(2.4f, 1, -10), cam.transform.position);
+		typeof(EnemyCameraScript).GetField("targetPosition", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cam, 6f);
+		FieldInfo move = typeof(EnemyCameraScript).GetField("move", BindingFlags.Instance | BindingFlags.NonPublic);
+		move.SetValue(cam, true);
+		Host.Seconds(0.5f);
+		Assert.InRange(cam.transform.position.x, 2.5f, 5.9f);
+		Assert.True(Host.RunUntil(() => !(bool)move.GetValue(cam)));
+		Assert.Equal(6f, cam.transform.position.x, 1);
+		Assert.Equal(1f, cam.transform.position.y);
+	}
+
+	[Fact]
+	public void GoalsAndMessagesShowWhatTheyAreGiven()
+	{
+		GoalHolderScript goal = Build<GoalHolderScript>(g =>
+		{
+			g.gameObject.AddComponent<Animator>();
+			g.goalSprite = new GameObject("Sprite").AddComponent<Image>();
+			g.goalText = new GameObject("Text").AddComponent<Text>();
+		});
+		Animator anim = goal.GetComponent<Animator>();
+		goal.Initialise(Scenes.Sprite("Gem"), "5");
+		goal.UpdateText("3");
+		Assert.Equal("3", goal.goalText.text);
+		Assert.True(anim.GetBool("UpdateNumber"));
+		goal.Reset();
+		Assert.False(anim.GetBool("Reset"));
+		goal.Check();
+		Assert.True(anim.GetBool("Check"));
+		goal.Reset();
+		Assert.True(anim.GetBool("Reset"));
+
+		LevelIntroGoalHolderScript intro = Make<LevelIntroGoalHolderScript>();
+		intro.goalSprite = Make<Image>();
+		intro.goalText = Make<Text>();
+		Sprite gem = Scenes.Sprite("Gem");
+		intro.Initialise(gem, "12");
+		Assert.Same(gem, intro.goalSprite.sprite);
+		Assert.Equal("12", intro.goalText.text);
+
+		GameSceneMessages messages = Build<GameSceneMessages>(m =>
+		{
+			m.gameObject.AddComponent<Image>();
+			m.GetComponent<RectTransform>().offsetMax = new Vector2(5, 5);
+			m.winnerMessage = new GameObject("Winner");
+			m.noMoreMovesMessage = new GameObject("NoMoreMoves");
+			m.shuffleMessage = new GameObject("Shuffle");
+		});
+		Assert.False(messages.winnerMessage.activeSelf || messages.noMoreMovesMessage.activeSelf || messages.shuffleMessage.activeSelf);
+		Assert.False(messages.GetComponent<Image>().enabled);
+		Assert.Equal(Vector2.zero, messages.GetComponent<RectTransform>().offsetMax);
+		messages.Shuffle();
+		Assert.True(messages.shuffleMessage.activeSelf);
+		Assert.False(messages.winnerMessage.activeSelf || messages.noMoreMovesMessage.activeSelf);
+	}
+
+	[Fact]
+	public void FlyingStuffFollowsItsPathToTheEnd()
+	{
+		FlyingStuff fly = new FlyingStuff(1, 2, Vector3.zero);
+		Assert.True(fly.AddPoint(new Vector3(1, 0, 0), 1f));
+		Assert.True(fly.AddPoint(new Vector3(2, 0, 0), 1f));
+		Assert.Equal(new Vector3(0.5f, 0, 0), fly.ContinueAlongPath(0.5f));
+		Assert.Equal(0.5f, fly.Percent());
+		Assert.Equal(new Vector3(1, 0, 0), fly.ContinueAlongPath(0.5f));
+		Assert.False(fly.isFinished);
+		Assert.Equal(new Vector3(2, 0, 0), fly.ContinueAlongPath(1f));
+		Assert.True(fly.isFinished);
+
+		FlyingStuff full = new FlyingStuff(0, 0, Vector3.zero);
+		for (int i = 0; i < 4; i++) Assert.True(full.AddPoint(Vector3.one, 1f));
+		Assert.False(full.AddPoint(Vector3.one, 1f));
+	}
+
+	[Fact]
+	public void BoardDataKeepsItsShape()
+	{
+		Chain a = new Chain(1, 2, true), b = new Chain(3, 4);
+		a.Exchange(b);
+		Assert.Equal((3, 4, false, 1, 2, true), (a.x, a.y, a.hasBomb, b.x, b.y, b.hasBomb));
+
+		CharacterClass character = new CharacterClass(20);
+		Assert.Equal(21, character.charDamage.Length);
+		Assert.Equal(21, character.charEvo2.Length);
+		Assert.Equal(20, character.charMaxLvl);
+
+		OneCharacterSprites stages = new OneCharacterSprites { sprites = Sprites(5) };
+		stages[2] = Scenes.Sprite("New");
+		Assert.Equal("New", stages[2].name);
+
+		SpriteInfo wide = new SpriteInfo(new Sprite("Wide", new Rect(0, 0, 200, 100), new Bounds(new Vector3(0.5f, 0, 0), new Vector3(2, 1, 0))));
+		Assert.Equal(new Vector2(0.25f, 0.5f), wide.pivotPoint);
+		SpriteInfo tall = new SpriteInfo(new Sprite("Tall", new Rect(0, 0, 50, 300), new Bounds(Vector3.zero, new Vector3(0.5f, 3, 0))));
+		List<SpriteInfo> infos = new List<SpriteInfo> { tall, wide };
+		infos.Sort();
+		Assert.Equal(new[] { wide, tall }, infos);
+		Assert.Equal(1, wide.CompareTo(null));
+	}
+
+	[Fact]
+	public void UtilityComponentsDoTheirOneJob()
+	{
+		Camera original = Make<Camera>("Original");
+		CopyCameraProperties copy = Build<CopyCameraProperties>(c => { c.gameObject.AddComponent<Camera>(); c.originalCamera = original; });
+		original.transform.position = new Vector3(1, 2, 3);
+		original.orthographicSize = 7;
+		Host.Frame();
+		original.farClipPlane = 50;
+		Host.Frame();
+		Assert.Equal(new Vector3(1, 2, 3), copy.transform.position);
+		Assert.Equal(7f, copy.GetComponent<Camera>().orthographicSize);
+		Assert.Equal(50f, copy.GetComponent<Camera>().farClipPlane);
+
+		Screen.width = 1920;
+		Screen.height = 1080;
+		ScreenAspectScaler scaler = Build<ScreenAspectScaler>(s => { s.originalWidth = 4; s.originalHeight = 3; s.transform.localScale = new Vector3(2, 1, 1); });
+		Host.Frame();
+		Assert.Equal(2f * (16f / 9f) / (4f / 3f), scaler.transform.localScale.x, 3);
+		Assert.Equal(1f, scaler.transform.localScale.y);
+
+		for (int run = 0; run < 10; run++)
+		{
+			RandomizeCostumer costumer = Build<RandomizeCostumer>(r =>
+			{
+				r.sprites = new List<SpriteRenderer>();
+				for (int i = 0; i < 3; i++) r.sprites.Add(new GameObject("Part" + i).AddComponent<SpriteRenderer>());
+			});
+			Host.Frame();
+			Assert.Contains(costumer.sprites, s => s.enabled);
+		}
+
+		DestroySelf self = Make<DestroySelf>();
+		self.DestroyGameObject();
+		Assert.True(self);
+		Host.Frame();
+		Assert.False(self);
+	}
+
+	[Fact]
+	public void ColorSlotRefusesAChangeWhileItsAnimationPlays()
+	{
+		ColorSlotScript slot = Make<ColorSlotScript>();
+		slot.gameObject.AddComponent<Animation>().clipLength = 0.4f;
+		slot.firstSlot = Make<Image>();
+		slot.secondSlot = Make<Image>();
+		slot.powerUpIcon = Make<Image>();
+		slot.activeColor = new Color(1, 1, 0);
+		Sprite[] s = Sprites(4);
+		slot.SetSprite(s[0], s[1]);
+		Assert.Equal((s[0], s[0], s[1], true), (slot.firstSlot.sprite, slot.secondSlot.sprite, slot.powerUpIcon.sprite, slot.powerUpIcon.enabled));
+		Assert.Equal(new Color(1, 1, 0), slot.secondSlot.color);
+
+		Assert.True(slot.ChangeSprites(s[2], s[3]));
+		Assert.Equal((s[0], s[2], s[1]), (slot.firstSlot.sprite, slot.secondSlot.sprite, slot.powerUpIcon.sprite));
+		Assert.False(slot.ChangeSprites(s[3], s[3]));
+		Assert.Same(s[2], slot.secondSlot.sprite);
+		slot.NowChangePowerUp();
+		Assert.Same(s[3], slot.powerUpIcon.sprite);
+		Host.Seconds(0.5f);
+		Assert.True(slot.ChangeSprites(s[1], s[1]));
+		slot.ResetSlot();
+		Assert.False(slot.powerUpIcon.enabled);
 	}
 }
