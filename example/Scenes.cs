@@ -138,12 +138,12 @@ public static class Scenes
 		map.numberColors = new[] { new Color(1, 1, 1), new Color(1, 0.8f, 0), new Color(0.4f, 0.8f, 1) };
 		map.levelActivateTime = 0.6f;
 		map.levelAddStarTime = 0.5f;
-		map.targetSensitivity = 1f;
+		map.targetSensitivity = 0.01f;
 		map.smoothTime = 0.3f;
-		map.speedTreshold = 5f;
+		map.speedTreshold = 0.05f;
 		map.transferMomentumToSpeed = 0.5f;
-		map.levelOffset = 200f;
-		map.elasticity = 400f;
+		map.levelOffset = 2f;
+		map.elasticity = 4f;
 		map.fadeOutTime = 1f;
 		map.delayForClearParticles = 0.3f;
 		map.delayClearAfterParticles = 0.3f;
@@ -151,14 +151,15 @@ public static class Scenes
 		map.delayFlowerAfterParticles = 0.3f;
 		map.unlockNewLevelSFX = 3;
 
+		// World units as on a camera canvas: the screen is 10 high, levels are 1 apart.
 		// Screen-fixed bounds: the drag band, the narrower band where levels get graphics, the goto mark.
 		map.dragStart = Obj("DragStart", canvas.transform, 0).transform;
-		map.dragEnd = Obj("DragEnd", canvas.transform, 1000).transform;
-		map.levelAnimationStart = Obj("LevelAnimationStart", canvas.transform, 50).transform;
-		map.levelAnimationEnd = Obj("LevelAnimationEnd", canvas.transform, 950).transform;
-		map.gotoHelper = Obj("GotoHelper", canvas.transform, 500).transform;
-		map.mapStart = Obj("MapStart", mapObj.transform, -100).transform;
-		map.mapEnd = Obj("MapEnd", mapObj.transform, 900).transform;
+		map.dragEnd = Obj("DragEnd", canvas.transform, 10).transform;
+		map.levelAnimationStart = Obj("LevelAnimationStart", canvas.transform, 0.5f).transform;
+		map.levelAnimationEnd = Obj("LevelAnimationEnd", canvas.transform, 9.5f).transform;
+		map.gotoHelper = Obj("GotoHelper", canvas.transform, 5).transform;
+		map.mapStart = Obj("MapStart", mapObj.transform, -1).transform;
+		map.mapEnd = Obj("MapEnd", mapObj.transform, 9).transform;
 
 		// The pooled level graphic.
 		GameObject graphics = Obj("LevelGraphics", mapObj.transform);
@@ -172,7 +173,7 @@ public static class Scenes
 		graphic.bonusMark = Obj("Bonus", prefab.transform, 0, false);
 		map.levelPrefab = prefab;
 
-		GameObject activate = Obj("LevelActivate", canvas.transform, -500);
+		GameObject activate = Obj("LevelActivate", canvas.transform, -5);
 		activate.AddComponent<Animation>().clipLength = 0.5f;
 		map.levelActivatePrefab = activate.transform;
 		map.levelActivateText = Add<Text>("Text", activate.transform);
@@ -186,7 +187,7 @@ public static class Scenes
 		CharactersOnMap[] onMap = new CharactersOnMap[3];
 		for (int c = 0; c < onMap.Length; c++)
 		{
-			GameObject holder = Obj("Character_" + (c + 1), mapObj.transform, 150 + 400 * c, false);
+			GameObject holder = Obj("Character_" + (c + 1), mapObj.transform, 1.5f + 4 * c, false);
 			GameObject background = Obj("Background", Obj("Tree", holder.transform).transform);
 			background.AddComponent<SpriteRenderer>();
 			Obj("Tool", background.transform).AddComponent<SpriteRenderer>();
@@ -198,7 +199,7 @@ public static class Scenes
 		map.levels = new LevelScript[LevelCount];
 		for (int i = 0; i < LevelCount; i++)
 		{
-			LevelScript level = Add<LevelScript>("Level_" + (i + 1), mapObj.transform, 100 * i);
+			LevelScript level = Add<LevelScript>("Level_" + (i + 1), mapObj.transform, i);
 			level.levelID = (i + 1).ToString();
 			level.level = i / 20 + 1;
 			level.levelStyle = i % 4;
@@ -214,16 +215,16 @@ public static class Scenes
 			map.levels[i].activateLevel = next;
 		}
 		for (int i = 9; i < LevelCount; i += 10) map.levels[i].enableBonusForLevel = new[] { map.levels[i - 5] };
-		foreach (int i in new[] { 1, 3 })
+		foreach (int i in new[] { 1, 9 })
 		{
-			map.levels[i].flowerPlanted = new[] { Obj("Flower", map.levels[i].transform, 20) };
-			map.levels[i].filthCleaned = new[] { Obj("Filth", map.levels[i].transform, 20) };
+			map.levels[i].flowerPlanted = new[] { Obj("Flower", map.levels[i].transform, 0.2f) };
+			map.levels[i].filthCleaned = new[] { Obj("Filth", map.levels[i].transform, 0.2f) };
 		}
 		map.levels[1].activateCharacterOnMap = onMap[0];
 		map.levels[5].activateCharacterOnMap = onMap[1];
 		map.levels[5].deactivateCharacterOnMap = onMap[0];
 		map.levels[10].activateCharacterOnMap = onMap[2];
-		map.levels[2].helpAfterLevelID = 2;
+		map.levels[9].helpAfterLevelID = 2;
 		map.levels[4].helpAfterLevelID = 1;
 		map.levels[4].characterToUnlock = 1;
 		map.levels[14].characterToUnlock = 2;
