@@ -7,37 +7,6 @@ using Prefs = PreviewLabs.PlayerPrefs;
 
 public class MapTests : GameTest
 {
-	protected MapScript map;
-
-	/// <summary>Saved level states by level ID from 1; the profile object is up as after the intro.</summary>
-	protected void Save(params int[] states)
-	{
-		if (GameObject.Find("ProfileManager") == null) Prefab("ProfileManager");
-		for (int i = 0; i < states.Length; i++) Prefs.SetInt((i + 1).ToString(), states[i]);
-		Prefs.SetInt("FirstTime", 0);
-	}
-
-	protected static int[] Unlocked(int count)
-	{
-		int[] states = new int[count];
-		for (int i = 0; i < count; i++) states[i] = 2;
-		return states;
-	}
-
-	/// <summary>Opens the map with the managers up, as after the intro.</summary>
-	protected MapScript OpenMap()
-	{
-		foreach (string manager in new[] { "ProfileManager", "LanguageManager", "SoundManager" })
-			if (GameObject.Find(manager) == null) Prefab(manager);
-		SceneManager.LoadScene("MapScene");
-		Host.Frames(2);
-		map = GameObject.Find("Map").GetComponent<MapScript>();
-		return map;
-	}
-
-	protected GameObject Menu(string name) { return map.menuMgr.transform.FindChild(name).gameObject; }
-	LevelGraphicScript Graphic(int index) { return map.levels[index].objectFromPool; }
-
 	[Fact]
 	public void MapOpensWithSavedStatesAndGraphicsForUnlockedLevelsInTheBand()
 	{
