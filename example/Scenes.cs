@@ -334,6 +334,7 @@ public static class Scenes
 		chests.numberOfBaloons.gameObject.AddComponent<Animator>();
 		chests.prizes = Sprites("Prize", 5);
 		GameObject prize = Obj("Prize", lottery.transform, 0, false);
+		prize.AddComponent<Animator>();
 		Add<Image>("PrizeHolder", prize.transform);
 		Add<Text>("PrizeNumber", prize.transform);
 		chests.refToPrize = prize;
