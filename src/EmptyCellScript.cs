@@ -221,8 +221,7 @@ public class EmptyCellScript : MonoBehaviour {
 	}
 		
 	public void RemoveIce(){  //ok
-		// This uses the obstacle particles; particleRemoveIce is never read.
-		ParticleSystem temp = Instantiate(particleRemoveObstacle) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleRemoveIce) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}

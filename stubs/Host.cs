@@ -312,7 +312,7 @@ namespace UnityEngine
 					return newList;
 			}
 			Type type = value.GetType();
-			if (type.IsClass && type.IsSerializable && !type.FullName.StartsWith("System."))
+			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.FullName.StartsWith("System."))
 			{
 				object copy = Activator.CreateInstance(type);
 				CopyFields(value, copy, map);

@@ -14,9 +14,9 @@ public class BoardTests : GameTest
 		return s;
 	}
 
-	static GameObject ParticlePrefab(float duration)
+	static GameObject ParticlePrefab(float duration, string name = "Particles")
 	{
-		return Host.Asset(() => { GameObject go = new GameObject("Particles"); go.AddComponent<ParticleSystem>().duration = duration; return go; });
+		return Host.Asset(() => { GameObject go = new GameObject(name); go.AddComponent<ParticleSystem>().duration = duration; return go; });
 	}
 
 	EmptyCellScript Cell(int col, int row, int mask)
@@ -94,6 +94,12 @@ public class BoardTests : GameTest
 		Host.Seconds(0.4f);
 		Assert.False(spawned);
 		Assert.False(cell.particleCollect == null);
+
+		cell.particleRemoveIce = ParticlePrefab(1, "IceParticles").GetComponent<ParticleSystem>();
+		cell.particleRemoveObstacle = ParticlePrefab(1, "ObstacleParticles").GetComponent<ParticleSystem>();
+		cell.RemoveIce();
+		Assert.NotNull(GameObject.Find("IceParticles(Clone)"));
+		Assert.Null(GameObject.Find("ObstacleParticles(Clone)"));
 	}
 
 	CharacterInfoScript Hud()
