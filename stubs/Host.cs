@@ -290,7 +290,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool serialized = f.IsPublic || t.Assembly == typeof(Object).Assembly;
-					if (f.IsNotSerialized || !serialized || f.IsInitOnly && !engineType) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !serialized || f.IsInitOnly && !engineType) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}

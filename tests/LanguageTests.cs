@@ -32,6 +32,9 @@ public class LanguageTests : GameTest
 		scroll.horizontalNormalizedPosition = 0.4f;
 		languages.OnEndDrag(new PointerEventData());
 		Assert.Equal(("uk", "Play", "Level"), (Prefs.GetString("ChosenLanguage"), map.allTexts[0].text, LanguageManager.level));
+		Prefs.SetString("ChosenLanguage", "ar");
+		Prefab("LanguageManager");
+		Assert.Equal(ArabicFixer.Fix("المستوى", false, false), LanguageManager.level);
 	}
 
 	[Fact]
