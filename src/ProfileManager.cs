@@ -88,7 +88,7 @@ public class ProfileManager : MonoBehaviour {
 		characters = NewCharacters();
 		for (int i = 0; i < characters.Length; i++) {
 			characters[i].charLvl = PreviewLabs.PlayerPrefs.GetInt("charLvl_" + i, characters[i].charLvl);
-			characters[i].charUnlocked = PreviewLabs.PlayerPrefs.GetInt("charUnlocked_" + i, i == 0 ? 1 : 0) == 1;
+			characters[i].charUnlocked = PreviewLabs.PlayerPrefs.GetInt("charUnlocked_" + i, characters[i].charUnlocked ? 1 : 0) == 1;
 		}
 		for (int i = 0; i < usedChars.Length; i++) {
 			usedChars[i] = PreviewLabs.PlayerPrefs.GetInt("usedChars_" + i, -1);

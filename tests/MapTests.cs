@@ -43,7 +43,8 @@ public class MapTests : GameTest
 		Save(Unlocked(30));
 		OpenMap();
 		Assert.Equal(-21f, map.transform.position.y, 3);
-		Assert.Equal(8, map.levels[29].objectFromPool == null ? 0 : System.Array.FindAll(map.levels, l => l.objectFromPool != null).Length);
+		Assert.NotNull(Graphic(29));
+		Assert.Equal(8, System.Array.FindAll(map.levels, l => l.objectFromPool != null).Length);
 		LevelGraphicScript leaving = Graphic(29);
 
 		map.EnableMoveing();
