@@ -425,8 +425,9 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                 for (int j = 0; j < levels[i].enableLevel.Length; j++)
                 {
                     // Catches up on levels that a won level should have enabled or unlocked but
-                    // have not been yet, for example after returning from a game scene.
-                    if (!levels[i].enableLevel[j].isEnabled)
+                    // have not been yet, for example after returning from a game scene. The saved
+                    // state is read, as LevelWon saves its unlocks before their pop-ups show them.
+                    if (PreviewLabs.PlayerPrefs.GetInt(levels[i].enableLevel[j].levelID, 0) < 1)
                     { // level is not visible
                         PreviewLabs.PlayerPrefs.SetInt(levels[i].enableLevel[j].levelID, 1);
                         ProfileManager.SaveAtEndOfFrame();
@@ -443,7 +444,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                 // unlock new levels
                 for (int j = 0; j < levels[i].activateLevel.Length; j++)
                 {
-                    if (!levels[i].activateLevel[j].isUnlocked)
+                    if (PreviewLabs.PlayerPrefs.GetInt(levels[i].activateLevel[j].levelID, 0) < 2)
                     {
                         PreviewLabs.PlayerPrefs.SetInt(levels[i].activateLevel[j].levelID, 2);
                         ProfileManager.SaveAtEndOfFrame();
@@ -813,7 +814,11 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                 // enable new levels
                 for (int i = 0; i < levels[index].enableLevel.Length; i++)
                 {
-                    PreviewLabs.PlayerPrefs.SetInt(levels[index].enableLevel[i].levelID, 1);
+                    // A level already unlocked or won through another path keeps its state.
+                    if (PreviewLabs.PlayerPrefs.GetInt(levels[index].enableLevel[i].levelID, 0) < 1)
+                    {
+                        PreviewLabs.PlayerPrefs.SetInt(levels[index].enableLevel[i].levelID, 1);
+                    }
                     ProfileManager.SaveAtEndOfFrame();                    
                     // after every unlock move the end of map accordingly
                     Vector3 tmpPos = mapEnd.position;
@@ -839,7 +844,10 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                         ProfileManager.allowCharacterGrow = true;
                     }
 
-                    PreviewLabs.PlayerPrefs.SetInt(levels[index].activateLevel[i].levelID, 2);
+                    if (PreviewLabs.PlayerPrefs.GetInt(levels[index].activateLevel[i].levelID, 0) < 2)
+                    {
+                        PreviewLabs.PlayerPrefs.SetInt(levels[index].activateLevel[i].levelID, 2);
+                    }
                     ProfileManager.SaveAtEndOfFrame();                    
                     Vector3 tmpPos = mapEnd.position;
                     tmpPos.y = levelPositions[levels[index].activateLevel[i].levelIndex].position.y + levelOffset;

@@ -97,6 +97,7 @@ public class MapTests : GameTest
 		Assert.False(map.levels[10].isUnlocked);
 		Host.Seconds(3);
 		Assert.True(map.levels[10].isUnlocked);
+		Assert.Single(GameObject.Find("SoundManager").GetComponent<AudioSource>().played, c => c.name == "Sfx3");
 		Assert.Equal("11", Graphic(10).levelText.text);
 		Assert.True(map.levels[9].flowerPlanted[0].activeSelf);
 		Assert.False(map.levels[9].filthCleaned[0].activeSelf);
@@ -111,6 +112,17 @@ public class MapTests : GameTest
 		Assert.Equal(6, Prefs.GetInt("5"));
 		Assert.Equal(2, map.levels[4].starsNumber);
 		Assert.False(Menu("HelpScreen").activeSelf);
+
+		// What it opens that was already won keeps its stars, whether it unlocks or only enables it.
+		Save(3, 3, 3, 3, 3, 3, 3, 3, 3, 2, 3, 3);
+		ProfileManager.curLevel = 9;
+		ProfileManager.levelWon = true;
+		OpenMap();
+		Assert.Equal(3, Prefs.GetInt("11"));
+		map.levels[10].starsNumber = 0;
+		map.levels[10].activateLevel = new LevelScript[0];
+		map.LevelWon(10);
+		Assert.Equal(3, Prefs.GetInt("12"));
 	}
 
 	[Fact]
