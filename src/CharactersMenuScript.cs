@@ -41,7 +41,8 @@ public class CharactersMenuScript : MonoBehaviour {
 		
 		textAP.text = oldAP.ToString() + "/" + oldMaxAP.ToString();
 		textCoin.text = oldCoins.ToString();
-		textTime.text = oldTime.Minutes.ToString() + ":" + oldTime.Seconds.ToString();
+		TimeSpan restTime = TimeSpan.FromMinutes(10) - oldTime;
+		textTime.text = string.Format("{0:D2}:{1:D2}", restTime.Minutes, restTime.Seconds);
 		
 		// The timer is hidden while energy is full.
 		if(oldAP == oldMaxAP)

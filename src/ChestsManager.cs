@@ -146,7 +146,7 @@ public class ChestsManager : MonoBehaviour {
 			case 5:
 				winings = lotteryModifier + 1;
 				ProfileManager.addAP(winings);
-				AnalyticsManager.Instance.ResourceEvent(winings,"Coins","Reward","Lottery");
+				AnalyticsManager.Instance.ResourceEvent(winings,"Energy","Reward","Lottery");
 				prizeSprite = prizes[4];
 				prizeText = winings.ToString();
 				AudioCenter.instance.PlaySFX(getEnergySFX);

@@ -155,8 +155,8 @@ public class EmptyCellScript : MonoBehaviour {
         }else{
 			playFieldHolder.sprite = playFieldSprites[chooseSprite[playFieldAround]];
             playFieldHolder.transform.Rotate( 0,0,90 * chooseAngle[playFieldAround]);
-			// Example: col 3 and row 1 give (4/2)%2 = 0 with two colors.
-			playFieldHolder.color = checkerColor[((curCol+curRow)/2)%checkerColor.Length];
+			// Example: col 3 and row 1 give 4%2 = 0 with two colors.
+			playFieldHolder.color = checkerColor[(curCol+curRow)%checkerColor.Length];
 		}
 	}
 	

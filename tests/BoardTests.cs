@@ -39,7 +39,7 @@ public class BoardTests : GameTest
 		Assert.Equal(270f, edge.playFieldHolder.transform.rotation.eulerAngles.z);
 		Assert.Equal(new Color(1, 0, 0), edge.playFieldHolder.color);
 
-		EmptyCellScript inner = Cell(2, 0, 255);
+		EmptyCellScript inner = Cell(1, 0, 255);
 		inner.isEnvironment = true;
 		inner.UpdateField();
 		Assert.Same(inner.playFieldSprites[14], inner.playFieldHolder.sprite);
