@@ -55,7 +55,7 @@ public class CharacterInfoScript : MonoBehaviour {
 	/// <summary>
 	/// Starts at index 1, so slot 0 never spawns fill particles.
 	/// </summary>
-	public void FinalizeChain(){   //ok
+	public void FinalizeChain(){
 		
 		for(int i = 1; i < powerUps.Length; i++){
 			// Only active meters that are full, with fillAmount at 1, get the burst.

@@ -18,7 +18,7 @@ public class ColorSlotScript : MonoBehaviour
     public Image powerUpIcon;
     private Sprite newPowerUp;
 
-    public void ResetSlot() //ok
+    public void ResetSlot()
     {
         firstSlot.color = inactiveColor;
         secondSlot.color = inactiveColor;
@@ -46,7 +46,7 @@ public class ColorSlotScript : MonoBehaviour
     /// Returns false and changes nothing while a transition is still playing, so the caller has to
     /// retry.
     /// </summary>
-    public bool ChangeSprites(Sprite secondSprite, Sprite secondPowerUp) // ok
+    public bool ChangeSprites(Sprite secondSprite, Sprite secondPowerUp)
     {
         thisAnimation = GetComponent<Animation>();
         if (thisAnimation.isPlaying) return false;
@@ -62,7 +62,7 @@ public class ColorSlotScript : MonoBehaviour
     /// The new power-up icon is held back until this is called, likely from an animation event, so
     /// the icon switches mid-transition.
     /// </summary>
-    public void NowChangePowerUp() // ok
+    public void NowChangePowerUp()
     {
         powerUpIcon.sprite = newPowerUp;
     }

@@ -10,12 +10,12 @@ public class CopyCameraProperties : MonoBehaviour
 
     private Camera currentCamera;
 
-    void Start() //ok
+    void Start()
     {
         currentCamera = transform.GetComponent<Camera>();
     }
 
-    void Update() //ok
+    void Update()
     {
         currentCamera.transform.position = originalCamera.transform.position;
         currentCamera.transform.rotation = originalCamera.transform.rotation;

@@ -49,7 +49,7 @@ public class EmptyCellScript : MonoBehaviour {
 	/// Indexed by the playFieldAround neighbor mask from 0 to 255; gives an index into
 	/// playFieldSprites.
 	/// </summary>
-	private byte[] chooseSprite = new byte[]{ //ok
+	private byte[] chooseSprite = new byte[]{
 		0,1,1,2,1,3,2,4,1,2,3,4,2,4,4,5,
 		0,1,1,6,1,3,2,7,1,2,3,8,2,4,4,9,
 		0,1,1,2,1,3,6,8,1,2,3,4,2,4,7,9,
@@ -104,19 +104,19 @@ public class EmptyCellScript : MonoBehaviour {
 	public int oilAround;
 	public int oldOilAround;
 	
-	public void SetPosition(int col, int row){ //ok
+	public void SetPosition(int col, int row){
 		curCol = col;
 		curRow = row;
 	}
 	
-	public void SetRewardText(int rewardID, int amount){ //ok
+	public void SetRewardText(int rewardID, int amount){
 		rewardIcon.sprite = rewards[rewardID];
 		// The amount indexes numberSprites directly, so it must be below that array's length.
 		rewardText.sprite = numberSprites[amount];
 		rewardHolder.SetActive(true);
 	}
 
-	public void UpdateOil(){  //ok
+	public void UpdateOil(){
 		if(oilPresent){
         	oilSprite.enabled = true;
 			// oilAround picks the oil sprite variant, so it must stay within oilSprites.
@@ -130,13 +130,13 @@ public class EmptyCellScript : MonoBehaviour {
 	/// Called by neighbors with +1 or -1; the count updates even without oil here so it is correct
 	/// once oil appears.
 	/// </summary>
-	public void NeighbourChanged(int change){  //ok
+	public void NeighbourChanged(int change){
 		oilAround += change;
 		if(oilPresent)
 			oilSprite.sprite = oilSprites[oilAround];	
 	}
 	
-	public void CleanOil(){            //ok
+	public void CleanOil(){
 		ParticleSystem temp = Instantiate(particleOilClean) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
@@ -160,37 +160,37 @@ public class EmptyCellScript : MonoBehaviour {
 		}
 	}
 	
-	public void CollectEffect(){ //ok
+	public void CollectEffect(){
 		ParticleSystem temp = Instantiate(particleCollect) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void GetElementEffect(){ //ok
+	public void GetElementEffect(){
 		ParticleSystem temp = Instantiate(particleGetElement) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void CoruptKillEffect(){ //ok
+	public void CoruptKillEffect(){
       ParticleSystem temp = Instantiate(particleCoruptKill) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void ResourceEffect(){ //ok
+	public void ResourceEffect(){
        ParticleSystem temp = Instantiate(particleGetResource) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void ExplodeEffect(){ //ok
+	public void ExplodeEffect(){
 		ParticleSystem temp = Instantiate(particleHitMark) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void KillEffect(){ //ok
+	public void KillEffect(){
 		ParticleSystem temp = Instantiate(particleKill) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
@@ -208,19 +208,19 @@ public class EmptyCellScript : MonoBehaviour {
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void CorruptSpawn() { //ok
+	public void CorruptSpawn() {
 		ParticleSystem temp = Instantiate(particleCorruptSpawn) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
-	public void RemoveObstacle(){ //ok
+	public void RemoveObstacle(){
 		ParticleSystem temp = Instantiate(particleRemoveObstacle) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 		
-	public void RemoveIce(){  //ok
+	public void RemoveIce(){
 		ParticleSystem temp = Instantiate(particleRemoveIce) as ParticleSystem;
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
