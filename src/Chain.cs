@@ -5,11 +5,7 @@ public class Chain {
 	public int y;
 	public bool hasBomb;
 
-	/// <summary>
-	/// The temporary is discarded; x, y and hasBomb stay at their defaults.
-	/// </summary>
 	public Chain(){
-		Chain temp = new Chain(0, 0);
 	}
 
 	public Chain(int xx, int yy){

@@ -12,11 +12,7 @@ using UnityEngine;
 	public bool charUnlocked;
 	public int charMaxLvl;
 
-	/// <summary>
-	/// The temporary object is discarded, so this constructor leaves every field at its default.
-	/// </summary>
 	public CharacterClass(){
-		CharacterClass temp = new CharacterClass(0);
 	}
 
 	/// <summary>

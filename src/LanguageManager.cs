@@ -105,8 +105,7 @@ public class LanguageManager : MonoBehaviour {
 						string[] list = reader.Value.Split('|');
 						if(lang=="ar"){
 							for(int i=0;i<list.Length;i++){
-								string temp = ArabicSupport.ArabicFixer.Fix(list[i], false, false);
-								list[i] = temp;
+								list[i] = ArabicSupport.ArabicFixer.Fix(list[i], false, false);
 							}
 						}
 						characterName = list;

@@ -191,7 +191,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         ChangeAllTexts();
 
         thisTransform = transform;
-        oldActivatePosition = levelActivatePrefab.position + Vector3.zero;
+        oldActivatePosition = levelActivatePrefab.position;
         numberOfLevels = levels.Length;
 
         levelPositions = new RectTransform[numberOfLevels];
@@ -201,7 +201,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
 
         // A stored curLevel of -1 means no level was chosen; the loop below then picks the last
         // unlocked level by array order.
-        bool curLevelToGreatest = curLevel == -1 ? true : false;
+        bool curLevelToGreatest = curLevel == -1;
 
         // On the first run the first level must be unlocked, or the map would show nothing
         // playable.
@@ -310,7 +310,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
 	
             // A level counts as cleared only when it is unlocked and has at least one star. Its
             // flowers are shown and its filth hidden to match.
-            bool filthFlowerFlag = levels[i].isUnlocked && levels[i].starsNumber > 0 ? true : false;
+            bool filthFlowerFlag = levels[i].isUnlocked && levels[i].starsNumber > 0;
 
             for (int x = 0; x < levels[i].flowerPlanted.Length; x++)
             {
@@ -741,9 +741,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
             {
                 if (levelPositions[_index] != null)
                 {
-                    // Adding Vector3.zero keeps the current position as the base that yChange
-                    // offsets.
-                    targetPosition = thisTransform.position + Vector3.zero;
+                    targetPosition = thisTransform.position;
                     float yChange = -levelPositions[_index].position.y + gotoHelper.position.y;
                     if (mapStart.position.y + yChange > dragStart.position.y)
                     {
@@ -1172,9 +1170,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
             }
         }
         yield return new WaitForSeconds(0.5f);
-        string levelToLoad = ProfileManager.previousScene;
-        // The target is always "GameScene", whatever previousScene held.
-        levelToLoad = "GameScene";
+        string levelToLoad = "GameScene";
         ProfileManager.previousScene = "MapScene";
         AsyncOperation async = Application.LoadLevelAsync(levelToLoad);
         // With activation held, Unity stops progress at 0.9, which is why the loop tests 0.9

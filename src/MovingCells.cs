@@ -6,11 +6,7 @@ public class MovingCells{
 	public float percent;
 	public bool isReward;
 
-	/// <summary>
-	/// The temporary is discarded; fields keep their defaults of 0 and false.
-	/// </summary>
 	public MovingCells(){
-		MovingCells temp = new MovingCells(0, 0, 0f, false);
 	}
 
 	public MovingCells(int xx, int yy){
