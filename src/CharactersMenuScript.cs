@@ -41,7 +41,7 @@ public class CharactersMenuScript : MonoBehaviour {
 		
 		textAP.text = oldAP.ToString() + "/" + oldMaxAP.ToString();
 		textCoin.text = oldCoins.ToString();
-		TimeSpan restTime = TimeSpan.FromMinutes(10) - oldTime;
+		TimeSpan restTime = TimeSpan.FromMinutes(GlobalVariables.intervalForAP) - oldTime;
 		textTime.text = string.Format("{0:D2}:{1:D2}", restTime.Minutes, restTime.Seconds);
 		
 		// The timer is hidden while energy is full.
@@ -84,7 +84,7 @@ public class CharactersMenuScript : MonoBehaviour {
 					 
 					 // counterAP is time already elapsed; the display counts down from a 10-minute
 					 // refill. Example: 3:20 elapsed shows 06:40.
-					 TimeSpan restTime = TimeSpan.FromMinutes(10) - oldTime;
+					 TimeSpan restTime = TimeSpan.FromMinutes(GlobalVariables.intervalForAP) - oldTime;
 					 textTime.text = string.Format("{0:D2}:{1:D2}", restTime.Minutes, restTime.Seconds);
 					 timeHolder.alpha = 1;
 				}

@@ -384,9 +384,9 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         string showStartMap = PreviewLabs.PlayerPrefs.GetString("ShowStart");
         // The && order means bool.Parse only runs once the key is known to exist; a stored value
         // other than "true" or "false" would still throw.
-        if (!ProfileManager.hideAds && curLevel >= 9 && PreviewLabs.PlayerPrefs.HasKey("ShowStart") && bool.Parse(showStartMap))
+        if (!ProfileManager.hideAds && curLevel >= GlobalVariables.showAdsAfterLevel && PreviewLabs.PlayerPrefs.HasKey("ShowStart") && bool.Parse(showStartMap))
         {
-            ZenvirixCMS.Instance.StartCMSAction("Start");
+            ZenvirixCMS.Instance.StartCMSAction(GlobalVariables.startCMSstring);
             PreviewLabs.PlayerPrefs.SetString("ShowStart", "false");
             PreviewLabs.PlayerPrefs.Flush();
         }
@@ -1133,7 +1133,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                 // Tool sprite tier is charLvl / 5, clamped to 4, with tiers 3 and 4 sharing a set.
                 // For example, charLvl 12 gives tier 2, and charLvl 23 gives tier 4, which uses
                 // set 4.
-                int charStageColor = charLvl / 5;
+                int charStageColor = charLvl / GlobalVariables.levelsPerEvolution;
                 if(charStageColor > 4)
                 {
                     charStageColor = 4;
@@ -1251,7 +1251,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
 
     public void UnlockRandomChar()
     {
-        ProfileManager.characters[UnityEngine.Random.Range(0, 15)].charUnlocked = true;
+        ProfileManager.characters[UnityEngine.Random.Range(0, GlobalVariables.numberOfChars)].charUnlocked = true;
     }
 
     public void AddMoreCoins()
@@ -1280,7 +1280,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
     /// </summary>
     public void ResetAllChars()
     {
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < GlobalVariables.numberOfChars; i++)
         {
             ProfileManager.characters[i].charUnlocked = false;
             ProfileManager.characters[i].charLvl = 1;

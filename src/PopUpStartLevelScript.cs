@@ -76,7 +76,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 					
 					// Every five character levels moves to the next sprite, capped at the fifth,
 					// e.g. charLvl 23 gives 4, as does 40.
-					int levelID = ProfileManager.characters[u].charLvl / 5;
+					int levelID = ProfileManager.characters[u].charLvl / GlobalVariables.levelsPerEvolution;
 					if(levelID > 4)
 						levelID = 4;
 					
@@ -108,7 +108,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 				ProfileManager.usedChars[u] = cid;
 				int tPowerID = ProfileManager.characters[cid].powerUpID * 5 + u;
 				
-				int levelID = ProfileManager.characters[cid].charLvl / 5;
+				int levelID = ProfileManager.characters[cid].charLvl / GlobalVariables.levelsPerEvolution;
 				if(levelID > 4)
 					levelID = 4;
 				
@@ -200,7 +200,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 			int cid = unlockedChars[colorIndex].chars[uc];
 			int tPowerID = ProfileManager.characters[cid].powerUpID * 5 + colorIndex;
 			
-			int levelID = ProfileManager.characters[cid].charLvl / 5;
+			int levelID = ProfileManager.characters[cid].charLvl / GlobalVariables.levelsPerEvolution;
 			if(levelID > 4)
 				levelID = 4;
 			// The selection is only stored when the slot accepts the sprite change.
