@@ -63,7 +63,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
     public Menu popUpComingSoon;    
     public Menu startLevelMenu;
 
-    TransitionScript transitionScrip;
+    TransitionScript transitionScript;
     bool continueToGame;
     public Menu transitionMenu; //trantision menu
 
@@ -160,7 +160,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
     {
         characterGrowUnlockLevelID = GlobalVariables.characterGrowUnlockLevelID;
         characterGrowUnlock = ProfileManager.allowCharacterGrow;
-        transitionScrip = transitionMenu.GetComponent<TransitionScript>();
+        transitionScript = transitionMenu.GetComponent<TransitionScript>();
         if (GameObject.Find("GlobalVariables") == null)
         {
             Instantiate((GameObject)Resources.Load("GlobalVariables"));
@@ -1112,7 +1112,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         QuitManager.quitEnabled = false;
         // start transition
         menuMgr.ShowMenu(transitionMenu);
-        transitionScrip.levelNumber.text = ProfileManager.curLevelID.ToString();
+        transitionScript.levelNumber.text = ProfileManager.curLevelID.ToString();
         transitionIn = false;
         while (!transitionIn)
         {
@@ -1126,10 +1126,10 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         charRenders = new List<SpriteRenderer>();
         // Slots 1 to 5 of usedChars are read; -1 marks an empty slot.
         for (int i = 1; i < 6; i++) {
-            int letter = ProfileManager.usedChars[i];
-            if (letter != -1) {
+            int characterIndex = ProfileManager.usedChars[i];
+            if (characterIndex != -1) {
                     
-                int charLvl = ProfileManager.characters[letter].charLvl;
+                int charLvl = ProfileManager.characters[characterIndex].charLvl;
                 // Tool sprite tier is charLvl / 5, clamped to 4, with tiers 3 and 4 sharing a set.
                 // For example, charLvl 12 gives tier 2, and charLvl 23 gives tier 4, which uses
                 // set 4.
@@ -1139,22 +1139,22 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
                     charStageColor = 4;
                 }
                 GameObject charObj = Instantiate(Resources.Load("InventoryTools", typeof(GameObject))) as GameObject;
-                Debug.Log("characterIndex = " + letter);
+                Debug.Log("characterIndex = " + characterIndex);
                 Sprite temp = new Sprite();
-                charObj.name = "InventoryTools_" + letter;
+                charObj.name = "InventoryTools_" + characterIndex;
                 if (charStageColor == 0) {
-                    temp = GlobalVariables.inventoryToolsL1 ["InventoryTools1_" + letter];
+                    temp = GlobalVariables.inventoryToolsL1 ["InventoryTools1_" + characterIndex];
                 }
                 if (charStageColor == 1) {
-                    temp = GlobalVariables.inventoryToolsL2 ["InventoryTools2_" + letter];
+                    temp = GlobalVariables.inventoryToolsL2 ["InventoryTools2_" + characterIndex];
                 }
                 if (charStageColor == 2) {
-                    temp = GlobalVariables.inventoryToolsL3 ["InventoryTools3_" + letter];
+                    temp = GlobalVariables.inventoryToolsL3 ["InventoryTools3_" + characterIndex];
                 }
                 if (charStageColor == 3 || charStageColor ==4 ) {
 
                         
-                    temp = GlobalVariables.inventoryToolsL4 ["InventoryTools4_" + letter];
+                    temp = GlobalVariables.inventoryToolsL4 ["InventoryTools4_" + characterIndex];
                         
                 }
                 charObj.transform.GetChild (0).GetChild (0).GetComponent <SpriteRenderer> ().sprite = temp;
@@ -1179,12 +1179,12 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         continueToGame = false;
         do
         {
-            transitionScrip.UpdateFillBar(async.progress);
+            transitionScript.UpdateFillBar(async.progress);
             yield return null;
         } while (async.progress < 0.9f || !continueToGame);
 
-        transitionScrip.UpdateFillBar(1);
-        transitionScrip.IntroOut(0.5f);
+        transitionScript.UpdateFillBar(1);
+        transitionScript.IntroOut(0.5f);
 
         if (musicHolder != null)
         {

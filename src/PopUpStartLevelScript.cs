@@ -135,7 +135,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 		textMoves.text = lines[35 + m + 19];
 
 		// Goal line alternates sprite index and label, so "3,10,5,20" gives two goals.
-		string[] gwingw = lines[35 + m + 21 + realNumberOfStars].Split(',');
+		string[] goalFields = lines[35 + m + 21 + realNumberOfStars].Split(',');
 
 
 
@@ -147,7 +147,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 				Destroy(tmpUI[i]);
 			}
 		}
-		numberOfGoals = (byte)(gwingw.Length/2);
+		numberOfGoals = (byte)(goalFields.Length/2);
 		tmpUI = new GameObject[numberOfGoals];
 		for(byte i = 0; i < numberOfGoals; i++)
 		{
@@ -156,14 +156,14 @@ public class PopUpStartLevelScript : MonoBehaviour
 
 
 
-			tmpUI[i].GetComponent<LevelIntroGoalHolderScript>().Initialise(achivementSprites[byte.Parse(gwingw[2*i])],gwingw[2*i+1]);
+			tmpUI[i].GetComponent<LevelIntroGoalHolderScript>().Initialise(achivementSprites[byte.Parse(goalFields[2*i])],goalFields[2*i+1]);
 		}
-		string[] qq = lines[1].Split(',');
+		string[] levelInfo = lines[1].Split(',');
 
 		// Third field of line 1 is the energy cost; byte.Parse throws above 255.
-		energyCost = byte.Parse(qq[2]);
+		energyCost = byte.Parse(levelInfo[2]);
 		GlobalVariables.energyCostToAddWhenWin = energyCost;
-		textEnergyCost.text = qq[2];
+		textEnergyCost.text = levelInfo[2];
 
 		numberOfStars = ProfileManager.starsNumber;
 		firstStar.enabled = false;
