@@ -60,7 +60,7 @@ public class CharacterInfoScript : MonoBehaviour {
 		for(int i = 1; i < powerUps.Length; i++){
 			// Only active meters that are full, with fillAmount at 1, get the burst.
 			if(powerUps[i].activeSelf && colorHL[i].fillAmount >= 1){
-              GameObject particleTemp = Instantiate( bonusFillParticles) as GameObject;
+              GameObject particleTemp = Instantiate( bonusFillParticles);
 				particleTemp.AddComponent<ParticleSystemAutoDestroy>();
 				Vector3 tempPos = powerUps[i].transform.position;
 				// Pulls the particles one unit toward the camera so they draw in front of the

@@ -166,7 +166,7 @@ public class ChestsManager : MonoBehaviour {
 			Vector3 baloonPosition = transform.FindChild(baloonName).transform.position;
 			transform.FindChild(baloonName).gameObject.SetActive(false);
 			
-			GameObject prize = Instantiate(refToPrize) as GameObject;
+			GameObject prize = Instantiate(refToPrize);
 			prize.transform.position = baloonPosition;
 			prize.transform.SetParent(transform);
 			prize.transform.localScale = Vector3.one;

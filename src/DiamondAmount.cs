@@ -43,7 +43,7 @@ public class DiamondAmount : MonoBehaviour {
 
 	void CreateParticles(Transform _position, GameObject _particles){
 		if(_position!=null && _particles != null){
-			GameObject go = Instantiate (_particles) as GameObject;
+			GameObject go = Instantiate (_particles);
 			// The added component destroys the particle object once it stops playing.
 			go.AddComponent <ParticleSystemAutoDestroy>().enabled = true;
 			go.transform.position = _position.position;

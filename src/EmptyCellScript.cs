@@ -137,7 +137,7 @@ public class EmptyCellScript : MonoBehaviour {
 	}
 	
 	public void CleanOil(){
-		ParticleSystem temp = Instantiate(particleOilClean) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleOilClean);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 		oilPresent = false;
@@ -161,67 +161,67 @@ public class EmptyCellScript : MonoBehaviour {
 	}
 	
 	public void CollectEffect(){
-		ParticleSystem temp = Instantiate(particleCollect) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleCollect);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void GetElementEffect(){
-		ParticleSystem temp = Instantiate(particleGetElement) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleGetElement);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void CoruptKillEffect(){
-      ParticleSystem temp = Instantiate(particleCoruptKill) as ParticleSystem;
+      ParticleSystem temp = Instantiate(particleCoruptKill);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void ResourceEffect(){
-       ParticleSystem temp = Instantiate(particleGetResource) as ParticleSystem;
+       ParticleSystem temp = Instantiate(particleGetResource);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void ExplodeEffect(){
-		ParticleSystem temp = Instantiate(particleHitMark) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleHitMark);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void KillEffect(){
-		ParticleSystem temp = Instantiate(particleKill) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleKill);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void LessenGift(){
-		ParticleSystem temp = Instantiate(particleGiftLessen) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleGiftLessen);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void OpenGift(){
-		ParticleSystem temp = Instantiate(particleGiftOpen) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleGiftOpen);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void CorruptSpawn() {
-		ParticleSystem temp = Instantiate(particleCorruptSpawn) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleCorruptSpawn);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 	
 	public void RemoveObstacle(){
-		ParticleSystem temp = Instantiate(particleRemoveObstacle) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleRemoveObstacle);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}
 		
 	public void RemoveIce(){
-		ParticleSystem temp = Instantiate(particleRemoveIce) as ParticleSystem;
+		ParticleSystem temp = Instantiate(particleRemoveIce);
 		temp.gameObject.AddComponent<ParticleSystemAutoDestroy>();
 		temp.transform.position = particleHolder.position;
 	}

@@ -26,7 +26,7 @@ public class EnemyScript : MonoBehaviour {
 		transform.localPosition = new Vector3(positionIN, 0f, 0f);
 		ID = enemyID;
 		// ID indexes enemyLooks directly, so it must be a valid index into that array.
-		enemyObject = Instantiate(enemyLooks[ID]) as GameObject;
+		enemyObject = Instantiate(enemyLooks[ID]);
 		enemyObject.SetActive(true);
 		enemyObject.transform.SetParent(transform);
 		enemyObject.transform.localPosition = Vector3.zero;
@@ -78,7 +78,7 @@ public class EnemyScript : MonoBehaviour {
 	}
 
 	public void PlayKilledParticles() {
-		GameObject obj = Instantiate(enemyKilledParticles) as GameObject;
+		GameObject obj = Instantiate(enemyKilledParticles);
 		obj.AddComponent<ParticleSystemAutoDestroy>();
 		obj.transform.position = transform.position;
 	}
@@ -101,7 +101,7 @@ public class EnemyScript : MonoBehaviour {
 
 	public void Hit() {
 		enemyAnimator.SetTrigger("Hit");
-		GameObject part = Instantiate(enemyHitParticles) as GameObject;
+		GameObject part = Instantiate(enemyHitParticles);
 		part.AddComponent<ParticleSystemAutoDestroy>();
 		// Hit particles land at a random point in the box spanned by the four limit children, at
 		// the bottom limit's depth.

@@ -146,7 +146,7 @@ public class MapScript : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDra
         levelPool = new LevelGraphicScript[numberOfObjectsInPool];
         for (int i = 0; i < numberOfObjectsInPool; i++)
         {
-            GameObject clone = (GameObject)Instantiate(levelPrefab);
+            GameObject clone = Instantiate(levelPrefab);
             clone.transform.SetParent(levelPrefab.transform.parent, false);
             levelPool[i] = clone.GetComponent<LevelGraphicScript>();
             levelPool[i].TransferParameters(this,levelStyles);

@@ -151,7 +151,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 		tmpUI = new GameObject[numberOfGoals];
 		for(byte i = 0; i < numberOfGoals; i++)
 		{
-			tmpUI[i] = Instantiate(premadeGoalHolder) as GameObject;
+			tmpUI[i] = Instantiate(premadeGoalHolder);
 			tmpUI[i].transform.SetParent(goalsLayoutGroup,false);
 
 
@@ -275,7 +275,7 @@ public class PopUpStartLevelScript : MonoBehaviour
 	
 	private void MakeParticles(GameObject _particles, Transform _placeholder)
 	{
-		GameObject tempEnergyParticles = Instantiate(_particles) as GameObject;
+		GameObject tempEnergyParticles = Instantiate(_particles);
 		tempEnergyParticles.AddComponent<ParticleSystemAutoDestroy>();
 		tempEnergyParticles.transform.SetParent(_placeholder);
 		tempEnergyParticles.transform.localPosition = Vector3.zero;
